@@ -1,0 +1,13 @@
+namespace GalriVio.Core.Contracts.Services;
+
+/// <summary>
+/// Reads, saves and deletes JSON files in a folder.
+/// </summary>
+public interface IFileService
+{
+    T Read<T>(string folderPath, string fileName);
+
+    void Save<T>(string folderPath, string fileName, T content);
+
+    void Delete(string folderPath, string fileName);
+}
