@@ -8,5 +8,6 @@ namespace GalriVio.Core
         public static string AppVersion { get; set; } = "1.0.0";
         public static int MaxItems { get; set; } = 100;
         public static bool IsWebviewInitialized { get; set; } = false;
+        public static string ApiBaseUrl { get; set; } = "https://apps.example";
     }
 }

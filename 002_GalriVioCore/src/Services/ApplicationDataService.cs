@@ -16,7 +16,7 @@ public class ApplicationDataService : IApplicationDataService {
     public ApplicationDataService() {
         // Relative request paths below resolve against this base address.
         _httpClient = new HttpClient {
-            BaseAddress = new System.Uri("https://apps.example")
+            BaseAddress = new System.Uri(GlobalVariable.ApiBaseUrl)
         };
     }
     public async Task<IEnumerable<AppCallerel>> GetAllAppsAsync() {
