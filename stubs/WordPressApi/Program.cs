@@ -1,6 +1,8 @@
 // Stand-in for the catalogue site's WordPress REST API: only the "app" and "app-release" routes
 // that GalriVio.Core's ApplicationDataService calls. Records live in memory, loaded at start from
-// a JSON data file holding { "apps": [...], "releases": [...] }; query parameters are ignored.
+// a JSON data file holding { "apps": [...], "releases": [...] }. Lists come ten to a page, as
+// WordPress serves them by default: the "page" parameter picks one, the X-WP-TotalPages header
+// counts them and a page past the last is refused; other query parameters are ignored.
 // Usage: dotnet run --project stubs/WordPressApi -- PORT DATAFILE
 using System.Text.Json.Nodes;
 
@@ -10,14 +12,14 @@ foreach (var stored in data["apps"]!.AsArray())
 {
     apps[(int)stored!["id"]!] = stored.AsObject();
 }
-var releases = data["releases"]!;
+var releases = data["releases"]!.AsArray();
 
 var web = WebApplication.CreateBuilder().Build();
 const string route = "/wp-json/wp/v2/app";
 
-web.MapGet(route, () => { lock (apps) return Send(new JsonArray(apps.Values.Select(a => a.DeepClone()).ToArray())); });
+web.MapGet(route, (HttpContext context) => { lock (apps) return Page(context, apps.Values.ToArray()); });
 web.MapGet(route + "/{id:int}", (int id) => { lock (apps) return Send(apps.GetValueOrDefault(id)); });
-web.MapGet("/wp-json/wp/v2/app-release", () => Send(releases));
+web.MapGet("/wp-json/wp/v2/app-release", (HttpContext context) => Page(context, releases.ToArray()));
 
 web.MapPost(route, async (HttpRequest request) =>
 {
@@ -51,6 +53,16 @@ web.Run($"http://127.0.0.1:{args[0]}");
 
 static IResult Send(JsonNode? node) =>
     node is null ? Results.NotFound() : Results.Text(node.ToJsonString(), "application/json");
+
+static IResult Page(HttpContext context, JsonNode?[] items)
+{
+    var page = int.TryParse(context.Request.Query["page"], out var asked) ? asked : 1;
+    var pages = (items.Length + 9) / 10;
+    context.Response.Headers["X-WP-TotalPages"] = pages.ToString();
+    return page < 1 || page > Math.Max(pages, 1)
+        ? Results.BadRequest()
+        : Send(new JsonArray(items.Skip((page - 1) * 10).Take(10).Select(i => i!.DeepClone()).ToArray()));
+}
 
 // Posted objects (such as "acf") merge field by field; any other value replaces the stored one.
 static void Merge(JsonObject into, JsonObject fields)

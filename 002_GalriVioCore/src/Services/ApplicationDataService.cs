@@ -20,22 +20,27 @@ public class ApplicationDataService : IApplicationDataService {
         };
     }
     public async Task<IEnumerable<AppCallerel>> GetAllAppsAsync() {
-        // _fields limits the response to the listed keys, so FromJson only sees these; keep this
-        // list in step with GetAppByIdAsync.
-        var response = await _httpClient.GetAsync("/wp-json/wp/v2/app?_fields=id,name,slug,acf.app_local_file_path,acf.app_content,acf.app_key,acf.app_icon,acf.app_cover,acf.latest_release_no,acf.latest_release_date,acf.latest_download_uri,acf.latest_release_id&acf_format=standard");
-        // Throws HttpRequestException on any non-success status, so callers get an exception
-        // rather than an empty list.
-        response.EnsureSuccessStatusCode();
-        var content = await response.Content.ReadAsStringAsync();
-        // Throws if the body is not a JSON array.
-        JArray jsonData = JArray.Parse(content);
         var appVilapas = new List<AppCallerel>();
+        // WordPress serves the list a page at a time, so every page is read in turn.
+        for (var page = 1; ; page++) {
+            // _fields limits the response to the listed keys, so FromJson only sees these; keep this
+            // list in step with GetAppByIdAsync.
+            var response = await _httpClient.GetAsync($"/wp-json/wp/v2/app?_fields=id,name,slug,acf.app_local_file_path,acf.app_content,acf.app_key,acf.app_icon,acf.app_cover,acf.latest_release_no,acf.latest_release_date,acf.latest_download_uri,acf.latest_release_id&acf_format=standard&page={page}");
+            // Throws HttpRequestException on any non-success status, so callers get an exception
+            // rather than an empty list.
+            response.EnsureSuccessStatusCode();
+            var content = await response.Content.ReadAsStringAsync();
+            // Throws if the body is not a JSON array.
+            JArray jsonData = JArray.Parse(content);
 
-        foreach (JToken ag in jsonData) {
-            var appCallerel = AppCallerel.FromJson(ag);
-            appVilapas.Add(appCallerel);
+            foreach (JToken ag in jsonData) {
+                var appCallerel = AppCallerel.FromJson(ag);
+                appVilapas.Add(appCallerel);
+            }
+            if (IsLastPage(response, page)) {
+                return appVilapas;
+            }
         }
-        return appVilapas;
     }
     public async Task<AppCallerel> GetAppByIdAsync(int appId) {
         var response = await _httpClient.GetAsync($"/wp-json/wp/v2/app/{appId}?_fields=id,name,slug,acf.app_local_file_path,acf.app_content,acf.app_key,acf.app_icon,acf.app_cover,acf.latest_release_no,acf.latest_release_date,acf.latest_download_uri,acf.latest_release_id&acf_format=standard");
@@ -46,13 +51,24 @@ public class ApplicationDataService : IApplicationDataService {
     }
 
     /// <summary>
-    /// Returns the raw JSON text unparsed and with no _fields filter, so every release field is
-    /// included.
+    /// Returns the JSON text of every page joined into one array, with no _fields filter, so every
+    /// release field is included.
     /// </summary>
     public async Task<string> GetAppReleasesAsync() {
-        var response = await _httpClient.GetAsync("/wp-json/wp/v2/app-release");
-        response.EnsureSuccessStatusCode();
-        return await response.Content.ReadAsStringAsync(); ;
+        var releases = new JArray();
+        for (var page = 1; ; page++) {
+            var response = await _httpClient.GetAsync($"/wp-json/wp/v2/app-release?page={page}");
+            response.EnsureSuccessStatusCode();
+            releases.Merge(JArray.Parse(await response.Content.ReadAsStringAsync()));
+            if (IsLastPage(response, page)) {
+                return releases.ToString(Newtonsoft.Json.Formatting.None);
+            }
+        }
+    }
+
+    // X-WP-TotalPages counts the pages of a WordPress list; without it the one page read is all.
+    private static bool IsLastPage(HttpResponseMessage response, int page) {
+        return !response.Headers.TryGetValues("X-WP-TotalPages", out var totalPages) || page >= int.Parse(totalPages.First());
     }
 
     /// <summary>
