@@ -33,9 +33,8 @@ public class ApplicationDataService : IApplicationDataService {
             // Throws if the body is not a JSON array.
             JArray jsonData = JArray.Parse(content);
 
-            foreach (JToken ag in jsonData) {
-                var appCallerel = AppCallerel.FromJson(ag);
-                appVilapas.Add(appCallerel);
+            foreach (JToken item in jsonData) {
+                appVilapas.Add(AppCallerel.FromJson(item));
             }
             if (IsLastPage(response, page)) {
                 return appVilapas;
@@ -47,7 +46,7 @@ public class ApplicationDataService : IApplicationDataService {
         response.EnsureSuccessStatusCode();
         var content = await response.Content.ReadAsStringAsync();
         JObject jsonData = JObject.Parse(content);
-        return AppCallerel.FromJson(jsonData); ;
+        return AppCallerel.FromJson(jsonData);
     }
 
     /// <summary>

@@ -57,9 +57,7 @@ namespace GalriVio.Core.Models.LiteDataBase
             return await Task.Run(() =>
             {
                 var col = _database.GetCollection<AppCallerel>("applications");
-                int records = col.Count();
-
-                return records;
+                return col.Count();
             });
         }
         // Vietnamese: "Lấy danh sách ứng dụng từ cơ sở dữ liệu" - Lấy toàn bộ danh sách ứng dụng.
@@ -69,8 +67,7 @@ namespace GalriVio.Core.Models.LiteDataBase
             return await Task.Run(() =>
             {
                 var col = _database.GetCollection<AppCallerel>("applications");
-                var records = col.FindAll().ToList();
-                return records;
+                return col.FindAll().ToList();
             });
         }
         // Vietnamese: "Lấy danh sách ứng dụng từ cơ sở dữ liệu" - Lấy danh sách ứng dụng dưới dạng ObservableCollection.
@@ -91,8 +88,7 @@ namespace GalriVio.Core.Models.LiteDataBase
             {
                 var col = _database.GetCollection<AppCallerel>("applications");
                 // Returns null (despite the non-nullable return type) when no record has this Id.
-                var record = col.FindById(Id);
-                return record;
+                return col.FindById(Id);
             });
         }
         // Vietnamese: "Thêm ứng dụng mới" - Chèn một ứng dụng mới vào cơ sở dữ liệu.
